@@ -44,7 +44,7 @@ public static class NGUITools {
 public class UITweener : MonoBehaviour {
 	public float delay;
 	public float duration = 1;
-	public float factor;
+	private float factor;
 	private bool forward = true;
 	private bool running;
 	private float startTime;
