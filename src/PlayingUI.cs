@@ -102,8 +102,8 @@ public class PlayingUI : MonoBehaviour {
 	private IEnumerator InitUI(){
 		if(Managers.Player == null || Managers.Mission.currLevel == null){
 			yield return new WaitForSeconds(0.1f);
-			InitUI();
-			yield return null;
+			StartCoroutine(InitUI());
+			yield break;
 		}
 		// Exactly one top bar is shown per mode. Survival and Zombie share survival_top, and the
 		// bomb counter and icon appear only in Bomb mode.
@@ -328,6 +328,7 @@ public class PlayingUI : MonoBehaviour {
 	}
 	TweenAlpha ta_msg;
 	TweenPosition tp_msg;
+	Coroutine co_msg;
 	public void AddMoneyEffect(int coin){
 		NGUITools.SetActive(lbl_addCoin.gameObject,true);
 		lbl_addCoin.text = "+"+coin+" Coins";
@@ -473,10 +474,9 @@ public class PlayingUI : MonoBehaviour {
 		if(tp_msg){
 			tp_msg.ResetToBeginning();
 		}
-		// Cancels the pending fade of an earlier message. It also stops any other coroutine on
-		// this component, such as a pending result panel.
-		StopAllCoroutines();
-		StartCoroutine (SysMsgFade ());
+		// Cancels only the pending fade of an earlier message, so a pending result panel still shows.
+		if(co_msg != null) StopCoroutine(co_msg);
+		co_msg = StartCoroutine (SysMsgFade ());
 	}
 	/// <summary>
 	/// After 1 s the message fades out and slides up. ShowSysMsg resets both tweens before the next

@@ -113,8 +113,8 @@ public class SurvivalController: MonoBehaviour,IController
 	private IEnumerator starMonster () {
 		if(Managers.Mission == null || Managers.Mission.currLevel == null){
 			yield return new WaitForSeconds(0.1f);
-			starMonster();
-			yield return null;
+			StartCoroutine(starMonster());
+			yield break;
 		}
 		// StartCoroutine runs up to the first yield at once, so sst is read here before Update
 		// increments it. Monsters then spawn one every 0.5 s.

@@ -19,7 +19,7 @@ public class WaveMatchTests
 		Assert.True (Game.Shown ("sp_win"));
 		Assert.Equal (0, Managers.Player.money);
 
-		Game.Do ("wait 3");
+		Game.Do ("click OnBuyBullet", "wait 3");
 		Assert.True (Game.Shown ("winPanel"));
 		Assert.Equal ("1", Game.Text ("lbl_headshot_num"));
 		Assert.Equal ("0:41", Game.Text ("lbl_time"));
