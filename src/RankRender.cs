@@ -12,10 +12,8 @@ public class RankRender : MonoBehaviour {
 	/// </summary>
 	public void SetVO(MissionVo vo){
 		this.vo = vo;
-		UILabel lbl = lbl_title;
-		string t = vo.name;
-		lbl_title1.text = t;
-		lbl.text = t;
+		lbl_title1.text = vo.name;
+		lbl_title.text = vo.name;
 		pic.spriteName = vo.pic;
 	}
 }

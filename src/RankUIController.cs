@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class RankUIController : MonoBehaviour {
 
-	public UnityEngine.GameObject renderer;
+	public GameObject renderer;
 	public UIGrid grid;
 
 	private List<RankRender> rendererList;
@@ -23,21 +23,21 @@ public class RankUIController : MonoBehaviour {
 	/// rest, one entry per mission.
 	/// </summary>
 	private void initList(){
-		List<MissionVo> missons = Managers.Data.missions;
+		List<MissionVo> missions = Managers.Data.missions;
 		rendererList = new List<RankRender>();
-		for( int index =0;index<missons.Count; index++ ){
+		for( int index =0;index<missions.Count; index++ ){
 
-			RankRender worldRender;
+			RankRender rankRender;
 			if(index==0){
-				worldRender = renderer.GetComponent<RankRender>();
+				rankRender = renderer.GetComponent<RankRender>();
 			}else{
 				GameObject temp = NGUITools.AddChild(grid.gameObject,renderer);
-				worldRender = temp.GetComponent<RankRender>();
+				rankRender = temp.GetComponent<RankRender>();
 
 			}
-			worldRender.SetVO(missons[index]);
-			rendererList.Add(worldRender);
-			NGUITools.SetActive(worldRender.seleced,false);
+			rankRender.SetVO(missions[index]);
+			rendererList.Add(rankRender);
+			NGUITools.SetActive(rankRender.seleced,false);
 
 		}
 		grid.Reposition();

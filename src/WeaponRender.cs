@@ -19,14 +19,10 @@ public class WeaponRender : MonoBehaviour {
 	/// </summary>
 	public void SetVO(WeaponVo vo){
 		this.vo = vo;
-		UISprite pic = weaponPic;
-		string tt = vo.pic;
-		weaponPic1.spriteName = tt;
-		pic.spriteName = tt;
-		UILabel lbl = weaponName;
-		tt = vo.name;
-		weaponName2.text = tt;
-		lbl.text = tt;
+		weaponPic1.spriteName = vo.pic;
+		weaponPic.spriteName = vo.pic;
+		weaponName2.text = vo.name;
+		weaponName.text = vo.name;
 		weaponPrice.text = "$ "+vo.price.ToString();
 		if(Managers.Player.isWeaponUnlock(vo.id)){
 			SetLock(false);
