@@ -130,10 +130,6 @@ public class PlayingUI : MonoBehaviour {
 		needBomb = level.bomb_num;
 		lbl_bomb.text = 0+"/"+needBomb;
 
-		int secondId = Managers.Player.equipWeaponId;
-
-
-
 		sensitivity.value = _player.sensitivity;
 		volume.value = _player.volume;
 
@@ -205,15 +201,15 @@ public class PlayingUI : MonoBehaviour {
 		StartCoroutine(showLossPanel());
 	}
 
-	private bool flag;
+	private bool cdRed;
 
 	/// <summary>
 	/// Alternates red and white on each call, so the caller sets the blink rate. The first call
-	/// gives white because flag starts false.
+	/// gives white because cdRed starts false.
 	/// </summary>
 	public void cdRedAlert(){
-		lbl_cd.color = flag?Color.red:Color.white;
-		flag = !flag;
+		lbl_cd.color = cdRed?Color.red:Color.white;
+		cdRed = !cdRed;
 	}
 
 	public void showcountDown(int seconds)
@@ -223,7 +219,7 @@ public class PlayingUI : MonoBehaviour {
 		TimeSpan time = TimeSpan.FromSeconds(seconds);
 		lbl_cd.text = (time.Minutes<10?"0"+time.Minutes.ToString():time.Minutes.ToString()) + ":"  +  (time.Seconds<10?"0"+time.Seconds.ToString():time.Seconds.ToString());
 	}
-	public void showSurivivalCountDown(int seconds,int all)
+	public void showSurvivalCountDown(int seconds,int all)
 	{
 		TimeSpan time = TimeSpan.FromSeconds(seconds);
 		lbl_survival_cd.text = (time.Minutes<10?"0"+time.Minutes.ToString():time.Minutes.ToString()) + ":"  +  (time.Seconds<10?"0"+time.Seconds.ToString():time.Seconds.ToString());
@@ -241,10 +237,10 @@ public class PlayingUI : MonoBehaviour {
 		NGUITools.SetActive(lossPanel,true);
 		NGUITools.SetActive(playingUI,false);
 		ShowRatePanel();
-		ShowGG();
+		ShowAd();
 
 	}
-	private void ShowGG(){
+	private void ShowAd(){
 		Messenger.Broadcast ("AD_ADMOB_SHOW2");
 	}
 	private void switchInput(bool touchInput) {
@@ -255,14 +251,14 @@ public class PlayingUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// finisihTime is in seconds and is shown without padding, e.g. 3725 s gives "1:2:5" and 125 s
+	/// finishTime is in seconds and is shown without padding, e.g. 3725 s gives "1:2:5" and 125 s
 	/// gives "2:5".
 	/// </summary>
-	public void ShowWinEffect(uint level,int kill,int headshot,float finisihTime){
+	public void ShowWinEffect(uint level,int kill,int headshot,float finishTime){
 		NGUITools.SetActive(sp_win,true);
 		lbl_kill_num.text = kill.ToString();
 		lbl_headshot_num.text = headshot.ToString();
-		int t = (int)finisihTime;
+		int t = (int)finishTime;
 		int ss = t%3600%60;
 		int mm  = (t%3600)/60;
 		int hh = t/3600;
@@ -276,11 +272,11 @@ public class PlayingUI : MonoBehaviour {
 		lbl_time.text = time;
 		// Thresholds are tested from best to worst, so star3_time should be the smallest. A time
 		// equal to a threshold still earns that star.
-		if(finisihTime<=Managers.Mission.currLevel.star3_time ){
+		if(finishTime<=Managers.Mission.currLevel.star3_time ){
 			SetStar(3);
-		}else if(finisihTime <= Managers.Mission.currLevel.star2_time){
+		}else if(finishTime <= Managers.Mission.currLevel.star2_time){
 			SetStar(2);
-		}else if(finisihTime <= Managers.Mission.currLevel.star1_time){
+		}else if(finishTime <= Managers.Mission.currLevel.star1_time){
 			SetStar(1);
 		}else{
 			SetStar(0);
@@ -293,8 +289,7 @@ public class PlayingUI : MonoBehaviour {
 	/// </summary>
 	private void SetStar(int num){
 		for(int i=0;i<3;i++){
-			UISprite sp = stars[i];
-			NGUITools.SetActive(sp.gameObject,i<num?true:false);
+			NGUITools.SetActive(stars[i].gameObject,i<num);
 		}
 		Managers.Player.AddLevelStar (Managers.Mission.currMission.id, Managers.Mission.currLevel.id,num,(uint)Managers.Mission.currMode);
 	}
@@ -307,7 +302,7 @@ public class PlayingUI : MonoBehaviour {
 		Managers.Player.addMoney(moneyCount);
 		Managers.Player.SaveGameState ();
 		ShowRatePanel();
-		ShowGG();
+		ShowAd();
 	}
 
 
@@ -450,10 +445,9 @@ public class PlayingUI : MonoBehaviour {
 			}
 		}
 		if(onDisposal){
-			// Progress is elapsed time over disposalTime, capped at 1. The label multiplies by a
-			// fixed 3, so it reads in seconds only while disposalTime stays 3.
+			// Progress is elapsed time over disposalTime, capped at 1; the label shows it in seconds.
 			progress_disposal.value = Math.Min((Time.time - nowTime)/disposalTime,1);
-			progress_disposal.gameObject.GetComponentInChildren<UILabel>().text = (progress_disposal.value*3).ToString("F")+"s";
+			progress_disposal.gameObject.GetComponentInChildren<UILabel>().text = (progress_disposal.value*disposalTime).ToString("F")+"s";
 			if(progress_disposal.value >=1){
 				DisposalComplete();
 			}

@@ -38,7 +38,7 @@ public class SurvivalController: MonoBehaviour,IController
 
 	private List<int> spawnNumList;
 
-	private int sst;
+	private int currWave;
 
 	private int countDown = 60;
 
@@ -84,16 +84,16 @@ public class SurvivalController: MonoBehaviour,IController
 			// Waves after the first are spread evenly between 5 s in and 20 s before the end,
 			// using integer division. For example, 120 s and 4 waves gives (120-5-20)/3 = 31, so
 			// waves start at 5, 36, 67 and 98 s elapsed. allwave must exceed 1.
-			float tp = (countDown-startTime-endTime)/(allwave -1);
+			int waveGap = (countDown-startTime-endTime)/(allwave -1);
 			timelist.Add(startTime);
 			// Integer Random.Range excludes the upper bound, so a wave has from param[2] up to
 			// param[3]-1 monsters.
 			spawnNumList.Add(UnityEngine.Random.Range(numPerWave[0],numPerWave[1]));
 			int st= startTime,i;
-			sst = 0;
+			currWave = 0;
 			for(i=0;i<(allwave-1);i++)
 			{
-				st += (int)tp;
+				st += waveGap;
 				timelist.Add(st);
 				spawnNumList.Add(UnityEngine.Random.Range(numPerWave[0],numPerWave[1]));
 			}
@@ -107,20 +107,20 @@ public class SurvivalController: MonoBehaviour,IController
 		}
 		playingUI.ShowWave(0,allwave,false);
 
-		playingUI.showSurivivalCountDown(countDown,allTime);
+		playingUI.showSurvivalCountDown(countDown,allTime);
 	}
 
-	private IEnumerator starMonster () {
+	private IEnumerator spawnWave () {
 		if(Managers.Mission == null || Managers.Mission.currLevel == null){
 			yield return new WaitForSeconds(0.1f);
-			StartCoroutine(starMonster());
+			StartCoroutine(spawnWave());
 			yield break;
 		}
-		// StartCoroutine runs up to the first yield at once, so sst is read here before Update
+		// StartCoroutine runs up to the first yield at once, so currWave is read here before Update
 		// increments it. Monsters then spawn one every 0.5 s.
-		int spawnNum = spawnNumList[sst];
+		int spawnNum = spawnNumList[currWave];
 		for ( int i = 0; i < spawnNum; i++) {
-			spwanMonster();
+			spawnMonster();
 			yield return new WaitForSeconds (0.5f);
 		}
 		yield return null;
@@ -131,7 +131,7 @@ public class SurvivalController: MonoBehaviour,IController
 		Instance = null;
 	}
 
-	private void spwanMonster ()
+	private void spawnMonster ()
 	{
 		uint id;
 		if(Managers.Mission.currMode == MissionManager.GameMode.Zombie){
@@ -219,14 +219,14 @@ public class SurvivalController: MonoBehaviour,IController
 			if(addtime >= 1){
 				countDown -- ;
 				addtime -- ;
-				playingUI.showSurivivalCountDown(countDown,allTime);
+				playingUI.showSurvivalCountDown(countDown,allTime);
 				// Waves start on elapsed seconds against timelist, at most one per tick.
-				if(sst < timelist.Count && allTime - countDown >= timelist[sst])
+				if(currWave < timelist.Count && allTime - countDown >= timelist[currWave])
 				{
 				
-					StartCoroutine(starMonster());
-					sst ++ ;
-					playingUI.ShowWave(sst,allwave);
+					StartCoroutine(spawnWave());
+					currWave ++ ;
+					playingUI.ShowWave(currWave,allwave);
 				}
 				// Running out of time is a loss, handled the same as death.
 				if(countDown <= 0)
