@@ -2,7 +2,7 @@ using UnityEngine;
 using System.IO;
 using Xunit;
 
-// Jobs 7 to 9: the Bomb match, the HUD controls and the end of a match.
+// The Bomb match, the HUD controls and the end of a match.
 public class BombAndHudTests
 {
 	[Fact]

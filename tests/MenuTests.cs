@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using Xunit;
 
-// Jobs 1 to 5: the start, the rank screen, a weapon entry, RandomTexture and TweenReplayer.
+// The start, the rank screen, a weapon entry, RandomTexture and TweenReplayer.
 public class MenuTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.IO;
 using Xunit;
 
-// Job 6: a wave match (Survival, Zombie, TeamFight) from the start.
+// A wave match (Survival, Zombie, TeamFight) from the start.
 public class WaveMatchTests
 {
 	[Fact]
